@@ -1,0 +1,516 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+internal class fuinneog_class_view1v_t : IDisposable
+  {
+    
+    public Bitmap bmp_1d;
+    public unsafe fuinneog_view1s_t* view;
+    public uint elem;
+
+    
+    public unsafe fuinneog_class_view1v_t()
+    {
+      this.view = (fuinneog_view1s_t*) null;
+      this.elem = 0U;
+      this.bmp_1d = new Bitmap(256, 256);
+    }
+
+    
+    private void release_bitmap()
+    {
+      Bitmap bmp = this.bmp_1d;
+      if (bmp == null)
+        return;
+      bmp.Dispose();
+    }
+
+    
+    public unsafe void chg_view(fuinneog_view1s_t* p, uint elem)
+    {
+      if ((int) elem == 0)
+        return;
+      this.view = p;
+      this.elem = elem;
+      this.draw_pic();
+    }
+
+    
+    public unsafe void draw_pic()
+    {
+      if ((int) this.elem == 0)
+        return;
+      Graphics graphics = Graphics.FromImage((Image) this.bmp_1d);
+      SolidBrush solidBrush = new SolidBrush(Color.White);
+      graphics.FillRectangle((Brush) solidBrush, 0, 0, 256, 256);
+      if (solidBrush != null)
+        solidBrush.Dispose();
+      if (graphics != null)
+        graphics.Dispose();
+      fuinneog_view1s_t* item = this.view;
+      uint index = 0;
+      if (0U >= this.elem)
+        return;
+      do
+      {
+        switch (*((byte*) item + 8))
+        {
+          case (byte) 2:
+            this.draw_pic_image_val(*(a.an**) ((nint) item + 12));
+            break;
+          case (byte) 3:
+            this.draw_pic_alldata(*(a.ao**) ((nint) item + 12), (uint) *(int*) item);
+            break;
+          case (byte) 5:
+            this.draw_pic_scatter(*(a.ap**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            break;
+          case (byte) 6:
+            this.draw_pic_line(*(a.ap**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            break;
+        }
+        item = (fuinneog_view1s_t*) ((nint) item + 16);
+        ++index;
+      }
+      while (index < this.elem);
+    }
+
+    
+    public void copy_pic()
+    {
+      DataObject data = new DataObject(DataFormats.Bitmap, (object) this.bmp_1d);
+      Clipboard.SetDataObject((object) data, true);
+    }
+
+    
+    private unsafe void draw_pic_image_val(a.an* v)
+    {
+      Rectangle rect = new Rectangle(0, 0, 256, 256);
+      BitmapData bitmapdata = this.bmp_1d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+      Module1.bua((byte*) bitmapdata.Scan0.ToPointer(), v);
+      this.bmp_1d.UnlockBits(bitmapdata);
+    }
+
+    
+    private unsafe void draw_pic_alldata(a.ao* s, uint col)
+    {
+      Rectangle rect = new Rectangle(0, 0, 256, 256);
+      BitmapData bitmapdata = this.bmp_1d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+      Module1.bud((a.cf*) bitmapdata.Scan0.ToPointer(), s, col);
+      this.bmp_1d.UnlockBits(bitmapdata);
+    }
+
+    
+    private unsafe void draw_pic_scatter(a.ap* d, uint elem, uint col)
+    {
+      Color color = Color.FromArgb((int) col);
+      if (0U >= elem)
+        return;
+      uint remaining = elem;
+      do
+      {
+        this.bmp_1d.SetPixel((int) *((byte*) d), (int) (byte) checked (255 - (int) *((byte*) d + 1)), color);
+        d = (a.ap*) ((nint) d + 2);
+        --remaining;
+      }
+      while (remaining > 0U);
+    }
+
+    
+    private unsafe void draw_pic_line(a.ap* d, uint elem, uint col)
+    {
+      Graphics graphics = Graphics.FromImage((Image) this.bmp_1d);
+      Pen pen = new Pen(Color.FromArgb((int) col));
+      uint index = 0;
+      short prevY = 0;
+      short prevX = 0;
+      if (0U < elem)
+      {
+        do
+        {
+          short x = (short) *((byte*) d);
+          short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+          if (index != 0U)
+            graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+          prevX = x;
+          prevY = y;
+          d = (a.ap*) ((nint) d + 2);
+          ++index;
+        }
+        while (index < elem);
+      }
+      if (pen != null)
+        pen.Dispose();
+      if (graphics == null)
+        return;
+      graphics.Dispose();
+    }
+
+    
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+      if (disposing)
+        this.release_bitmap();
+    }
+
+    
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize((object) this);
+    }
+  }
+
+internal class fuinneog_class_view2v_t : IDisposable
+  {
+    
+    public Bitmap bmp_2d;
+    public unsafe fuinneog_view2s_t* view;
+    public uint elem;
+    public int view_dim;
+    public int view_xy;
+    public int ofs;
+
+    
+    public unsafe fuinneog_class_view2v_t()
+    {
+      this.view = (fuinneog_view2s_t*) null;
+      this.elem = 0U;
+      this.ofs = 0;
+      this.view_xy = 0;
+      this.view_dim = 0;
+      this.bmp_2d = new Bitmap(256, 256);
+    }
+
+    
+    private void release_bitmap()
+    {
+      Bitmap bmp = this.bmp_2d;
+      if (bmp == null)
+        return;
+      bmp.Dispose();
+    }
+
+    
+    public unsafe void chg_view(fuinneog_view2s_t* p, uint elem)
+    {
+      if ((int) elem == 0)
+        return;
+      this.view = p;
+      this.elem = elem;
+      this.draw_pic();
+    }
+
+    
+    public unsafe void draw_pic()
+    {
+      if ((int) this.elem == 0)
+        return;
+      Graphics graphics = Graphics.FromImage((Image) this.bmp_2d);
+      SolidBrush solidBrush = new SolidBrush(Color.White);
+      graphics.FillRectangle((Brush) solidBrush, 0, 0, 256, 256);
+      if (solidBrush != null)
+        solidBrush.Dispose();
+      if (graphics != null)
+        graphics.Dispose();
+      fuinneog_view2s_t* item = this.view;
+      uint index = 0;
+      if (0U >= this.elem)
+        return;
+      do
+      {
+        byte kind = *((byte*) item + 8);
+        switch ((int) kind)
+        {
+          case 1:
+            this.draw_pic_image(*(a.an**) ((nint) item + 12));
+            break;
+          case 2:
+            this.draw_pic_image_val(*(a.aq**) ((nint) item + 12));
+            break;
+          case 3:
+            this.draw_pic_alldata_1(*(a.ar**) ((nint) item + 12), (uint) *(int*) item);
+            break;
+          case 4:
+            this.draw_pic_alldata_2(*(a.ar**) ((nint) item + 12), (uint) *(int*) item);
+            break;
+          case 5:
+            this.draw_pic_scatter(*(a.at**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            break;
+          case 6:
+          case 7:
+          case 9:
+            this.draw_pic_line(*(a.ap**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item, kind);
+            break;
+        }
+        item = (fuinneog_view2s_t*) ((nint) item + 16);
+        ++index;
+      }
+      while (index < this.elem);
+    }
+
+    
+    private unsafe void draw_pic_image(a.an* c)
+    {
+      Rectangle rect = new Rectangle(0, 0, 256, 256);
+      BitmapData bitmapdata = this.bmp_2d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+      byte* ptr = (byte*) bitmapdata.Scan0.ToPointer();
+      int viewDim = this.view_dim;
+      if (viewDim != 0)
+      {
+        if (viewDim == 1)
+          Module1.bua(ptr, c);
+      }
+      else
+      {
+        int viewXy = this.view_xy;
+        if (viewXy != 0)
+        {
+          if (viewXy == 1)
+            Module1.btz(ptr, c, (uint) this.ofs);
+        }
+        else
+          Module1.bty(ptr, (a.ce*) ((nint) checked (this.ofs * 768) + (nint) c));
+      }
+      this.bmp_2d.UnlockBits(bitmapdata);
+    }
+
+    
+    private unsafe void draw_pic_image_val(a.aq* c)
+    {
+      if (this.view_dim != 0)
+        return;
+      Rectangle rect = new Rectangle(0, 0, 256, 256);
+      BitmapData bitmapdata = this.bmp_2d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+      byte* ptr = (byte*) bitmapdata.Scan0.ToPointer();
+      int viewXy = this.view_xy;
+      if (viewXy != 0)
+      {
+        if (viewXy == 1)
+          Module1.buc(ptr, c, (uint) this.ofs);
+      }
+      else
+        Module1.bub(ptr, c, (uint) this.ofs);
+      this.bmp_2d.UnlockBits(bitmapdata);
+    }
+
+    
+    private unsafe void draw_pic_alldata_1(a.ar* s, uint col)
+    {
+      if (this.view_dim != 0)
+        return;
+      Rectangle rect = new Rectangle(0, 0, 256, 256);
+      BitmapData bitmapdata = this.bmp_2d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+      a.cf* scan0 = (a.cf*) bitmapdata.Scan0.ToPointer();
+      int viewXy = this.view_xy;
+      if (viewXy != 0)
+      {
+        if (viewXy == 1)
+          Module1.bue(scan0, s, (uint) this.ofs, col);
+      }
+      else
+        Module1.bud(scan0, (a.ao*) ((nint) checked (this.ofs * 256) + (nint) s), col);
+      this.bmp_2d.UnlockBits(bitmapdata);
+    }
+
+    
+    private unsafe void draw_pic_alldata_2(a.ar* s, uint col)
+    {
+      if (this.view_dim != 1)
+        return;
+      Rectangle rect = new Rectangle(0, 0, 256, 256);
+      BitmapData bitmapdata = this.bmp_2d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+      byte* ptr = (byte*) bitmapdata.Scan0.ToPointer();
+      ushort first = (ushort) ((uint) col & (uint) byte.MaxValue);
+      ushort second = (ushort) (col >> 8 & (uint) byte.MaxValue);
+      ushort third = (ushort) (col >> 16 & (uint) byte.MaxValue);
+      int firstDelta = (int) first - (int) byte.MaxValue;
+      int secondDelta = (int) second - (int) byte.MaxValue;
+      int thirdDelta = (int) third - (int) byte.MaxValue;
+      a.ar* row = (a.ar*) ((nint) s + 65280);
+      uint rows = 256U;
+      do
+      {
+        a.ar* cell = row;
+        uint columns = 256U;
+        do
+        {
+          ushort value = (ushort) *((byte*) cell);
+          ushort firstOut = checked ((ushort) (unchecked (checked ((int) value * firstDelta) + 65025) / (int) byte.MaxValue));
+          ushort secondOut = checked ((ushort) (unchecked (checked ((int) value * secondDelta) + 65025) / (int) byte.MaxValue));
+          ushort thirdOut = checked ((ushort) (unchecked (checked ((int) value * thirdDelta) + 65025) / (int) byte.MaxValue));
+          *(sbyte*) ptr = (sbyte) firstOut;
+          *((sbyte*) ptr + 1) = (sbyte) secondOut;
+          *((sbyte*) ptr + 2) = (sbyte) thirdOut;
+          ptr += 3;
+          cell = (a.ar*) ((nint) cell + 1);
+          --columns;
+        }
+        while (columns > 0U);
+        row = (a.ar*) ((nint) row - 256);
+        --rows;
+      }
+      while (rows > 0U);
+      this.bmp_2d.UnlockBits(bitmapdata);
+    }
+
+    
+    private unsafe void draw_pic_scatter(a.at* d, uint elem, uint col)
+    {
+      int viewDim = this.view_dim;
+      if (viewDim != 0)
+      {
+        if (viewDim == 1)
+        {
+          Color color = Color.FromArgb((int) col);
+          if (0U >= elem)
+            return;
+          uint remaining = elem;
+          do
+          {
+            this.bmp_2d.SetPixel((int) *((byte*) d), (int) (byte) checked (255 - (int) *((byte*) d + 1)), color);
+            d = (a.at*) ((nint) d + 3);
+            --remaining;
+          }
+          while (remaining > 0U);
+        }
+      }
+      else
+      {
+        int viewXy = this.view_xy;
+        if (viewXy != 0)
+        {
+          if (viewXy == 1)
+          {
+            Color color = Color.FromArgb((int) col);
+            if (0U >= elem)
+              return;
+            a.at* point = (a.at*) ((nint) d + 1);
+            uint remaining = elem;
+            do
+            {
+              if ((int) *((byte*) point - 1) == this.ofs)
+                this.bmp_2d.SetPixel((int) *((byte*) point), (int) (byte) checked (255 - (int) *((byte*) point + 1)), color);
+              point = (a.at*) ((nint) point + 3);
+              --remaining;
+            }
+            while (remaining > 0U);
+          }
+        }
+        else
+        {
+          Color color = Color.FromArgb((int) col);
+          if (0U >= elem)
+            return;
+          a.at* point = (a.at*) ((nint) d + 2);
+          uint remaining = elem;
+          do
+          {
+            if ((int) *((byte*) point - 1) == this.ofs)
+              this.bmp_2d.SetPixel((int) *((byte*) point - 2), (int) (byte) checked (255 - (int) *((byte*) point)), color);
+            point = (a.at*) ((nint) point + 3);
+            --remaining;
+          }
+          while (remaining > 0U);
+        }
+      }
+    }
+
+    
+    private unsafe void draw_pic_line(a.ap* d, uint elem, uint col, byte opt)
+    {
+      Graphics graphics = Graphics.FromImage((Image) this.bmp_2d);
+      Pen pen = new Pen(Color.FromArgb((int) col));
+      int viewDim = this.view_dim;
+      short prevY = 0;
+      short prevX = 0;
+      if (viewDim != 0)
+      {
+        if (viewDim == 1 && (int) opt == 9)
+        {
+          uint index = 0;
+          if (0U < elem)
+          {
+            do
+            {
+              short x = (short) *((byte*) d);
+              short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+              if (index != 0U)
+                graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+              prevX = x;
+              prevY = y;
+              d = (a.ap*) ((nint) d + 2);
+              ++index;
+            }
+            while (index < elem);
+          }
+        }
+      }
+      else
+      {
+        int viewXy = this.view_xy;
+        if (viewXy != 0)
+        {
+          if (viewXy == 1 && (int) opt == 7)
+          {
+            uint index = 0;
+            if (0U < elem)
+            {
+              do
+              {
+                short x = (short) *((byte*) d);
+                short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+                if (index != 0U)
+                  graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+                prevX = x;
+                prevY = y;
+                d = (a.ap*) ((nint) d + 2);
+                ++index;
+              }
+              while (index < elem);
+            }
+          }
+        }
+        else if ((int) opt == 6)
+        {
+          uint index = 0;
+          if (0U < elem)
+          {
+            do
+            {
+              short x = (short) *((byte*) d);
+              short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+              if (index != 0U)
+                graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+              prevX = x;
+              prevY = y;
+              d = (a.ap*) ((nint) d + 2);
+              ++index;
+            }
+            while (index < elem);
+          }
+        }
+      }
+      if (pen != null)
+        pen.Dispose();
+      if (graphics == null)
+        return;
+      graphics.Dispose();
+    }
+
+    
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+      if (disposing)
+        this.release_bitmap();
+    }
+
+    
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize((object) this);
+    }
+  }
