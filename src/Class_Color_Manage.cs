@@ -16,6 +16,19 @@ namespace FUINNEOG32
 
 		public unsafe uint* color2;
 
+		public unsafe fuinneog_class_color_t(fuinneog_class_color_colorname_t* p_col, uint size, int japanese)
+		{
+			if (japanese != 0)
+			{
+				this.draw_palette_by_name2(p_col, size);
+			}
+			else
+			{
+				this.draw_palette_by_name1(p_col, size);
+			}
+			this.bmp_work2 = new Bitmap(128, 128);
+		}
+
 		private void free_bitmaps()
 		{
 			Bitmap bitmap = this.bmp_palette;
@@ -97,7 +110,7 @@ namespace FUINNEOG32
 					string text = new string(*(sbyte**)(ptr + 2));
 					graphics.DrawString(text, font, solidBrush, point);
 					num += 20u;
-					ptr += 8;
+					ptr += sizeof(fuinneog_class_color_colorname_t);
 				}
 				while (num < size);
 			}
@@ -140,7 +153,7 @@ namespace FUINNEOG32
 					string text = new string(*(sbyte**)(ptr + 2));
 					graphics.DrawString(text, font, solidBrush, point);
 					num += 20u;
-					ptr += 8;
+					ptr += sizeof(fuinneog_class_color_colorname_t);
 				}
 				while (num < size);
 			}

@@ -5,8 +5,13 @@ using System.Windows.Forms;
 
 namespace FUINNEOG32
 {
+	[System.Runtime.InteropServices.ComVisible(true)]
 	public partial class fuinneog_main : Form
 	{
+		private string page;
+
+		private DateTime page_time;
+
 		private System.Windows.Forms.WebBrowser DSP;
 
 		private System.Windows.Forms.Timer TIM;
@@ -36,6 +41,29 @@ namespace FUINNEOG32
 			finally
 			{
 				base.Dispose(disposing);
+			}
+		}
+
+		public fuinneog_main(string page)
+		{
+			this.InitializeComponent();
+			this.page = page;
+			this.DSP.ObjectForScripting = this;
+			this.show_page();
+			this.TIM.Start();
+		}
+
+		private void show_page()
+		{
+			this.page_time = System.IO.File.GetLastWriteTime(this.page);
+			this.DSP.Navigate(this.page);
+		}
+
+		private void TIM_Tick(object sender, EventArgs e)
+		{
+			if (System.IO.File.GetLastWriteTime(this.page) != this.page_time)
+			{
+				this.show_page();
 			}
 		}
 

@@ -63,8 +63,8 @@ namespace FUINNEOG32
 				this.v = p;
 				fuinneog_class_view1v_t fuinneog_class_view1v_t = new fuinneog_class_view1v_t();
 				this.view = fuinneog_class_view1v_t;
-				fuinneog_class_view1v_t.chg_view(*(int*)((byte*)p + 16), (uint)(*(int*)((byte*)p + 8)));
-				base.Text = new string(*(sbyte**)this.v);
+				fuinneog_class_view1v_t.chg_view(p->wh, (uint)p->count);
+				base.Text = new string(this.v->var);
 				this.pic_x = 0;
 				this.scale_x = 1;
 				this.scale_y = 1;
@@ -254,11 +254,30 @@ namespace FUINNEOG32
 			this.Pic_1D.Refresh();
 		}
 
+		private void Pic_1D_MouseMove(object sender, MouseEventArgs e)
+		{
+			this.pic_x = e.X / this.scale_x;
+			int y = e.Y / this.scale_y;
+			this.pic_col = this.view.bmp_1d.GetPixel(this.pic_x, y);
+			this.Txt_Mesg.Text = string.Format("X={0} Y={1}\r\nR={2} G={3} B={4}", this.pic_x, 255 - y, this.pic_col.R, this.pic_col.G, this.pic_col.B);
+		}
+
 		private void Num_Scale_ValueChanged(object sender, EventArgs e)
 		{
 			this.scale_x = decimal.ToInt32(this.Num_X.Value);
 			this.scale_y = decimal.ToInt32(this.Num_Y.Value);
 			this.draw_scale();
+		}
+
+		private void Btn_Save_Click(object sender, EventArgs e)
+		{
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
+			saveFileDialog.Filter = "Bitmap (*.bmp)|*.bmp";
+			if (saveFileDialog.ShowDialog() == DialogResult.OK)
+			{
+				this.view.bmp_1d.Save(saveFileDialog.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+			}
+			saveFileDialog.Dispose();
 		}
 
 		private void Btn_Copy_Click(object sender, EventArgs e)
@@ -273,7 +292,7 @@ namespace FUINNEOG32
 
 		private unsafe void Btn_Close_Click(object sender, EventArgs e)
 		{
-			*(sbyte*)((byte*)this.v + 4) = 1;
+			this.v->Flag_end_use = 1;
 			this.Close();
 		}
 	}

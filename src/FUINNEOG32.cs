@@ -59,19 +59,19 @@ internal class fuinneog_class_view1v_t : IDisposable
         switch (*((byte*) item + 8))
         {
           case (byte) 2:
-            this.draw_pic_image_val(*(a.an**) ((nint) item + 12));
+            this.draw_pic_image_val(*(plane_rgb_t**) ((nint) item + 12));
             break;
           case (byte) 3:
-            this.draw_pic_alldata(*(a.ao**) ((nint) item + 12), (uint) *(int*) item);
+            this.draw_pic_alldata(*(line_dat_t**) ((nint) item + 12), (uint) *(int*) item);
             break;
           case (byte) 5:
-            this.draw_pic_scatter(*(a.ap**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            this.draw_pic_scatter(*(point2_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
             break;
           case (byte) 6:
-            this.draw_pic_line(*(a.ap**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            this.draw_pic_line(*(point2_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
             break;
         }
-        item = (fuinneog_view1s_t*) ((nint) item + 16);
+        ++item;
         ++index;
       }
       while (index < this.elem);
@@ -85,25 +85,25 @@ internal class fuinneog_class_view1v_t : IDisposable
     }
 
     
-    private unsafe void draw_pic_image_val(a.an* v)
+    private unsafe void draw_pic_image_val(plane_rgb_t* v)
     {
       Rectangle rect = new Rectangle(0, 0, 256, 256);
       BitmapData bitmapdata = this.bmp_1d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
-      Module1.bua((byte*) bitmapdata.Scan0.ToPointer(), v);
+      Module1.draw_pic_image_3((byte*) bitmapdata.Scan0.ToPointer(), v);
       this.bmp_1d.UnlockBits(bitmapdata);
     }
 
     
-    private unsafe void draw_pic_alldata(a.ao* s, uint col)
+    private unsafe void draw_pic_alldata(line_dat_t* s, uint col)
     {
       Rectangle rect = new Rectangle(0, 0, 256, 256);
       BitmapData bitmapdata = this.bmp_1d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
-      Module1.bud((a.cf*) bitmapdata.Scan0.ToPointer(), s, col);
+      Module1.draw_pic_alldata_1_1((pixel_rgb_t*) bitmapdata.Scan0.ToPointer(), s, col);
       this.bmp_1d.UnlockBits(bitmapdata);
     }
 
     
-    private unsafe void draw_pic_scatter(a.ap* d, uint elem, uint col)
+    private unsafe void draw_pic_scatter(point2_t* d, uint elem, uint col)
     {
       Color color = Color.FromArgb((int) col);
       if (0U >= elem)
@@ -112,14 +112,14 @@ internal class fuinneog_class_view1v_t : IDisposable
       do
       {
         this.bmp_1d.SetPixel((int) *((byte*) d), (int) (byte) checked (255 - (int) *((byte*) d + 1)), color);
-        d = (a.ap*) ((nint) d + 2);
+        d = (point2_t*) ((nint) d + 2);
         --remaining;
       }
       while (remaining > 0U);
     }
 
     
-    private unsafe void draw_pic_line(a.ap* d, uint elem, uint col)
+    private unsafe void draw_pic_line(point2_t* d, uint elem, uint col)
     {
       Graphics graphics = Graphics.FromImage((Image) this.bmp_1d);
       Pen pen = new Pen(Color.FromArgb((int) col));
@@ -136,7 +136,7 @@ internal class fuinneog_class_view1v_t : IDisposable
             graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
           prevX = x;
           prevY = y;
-          d = (a.ap*) ((nint) d + 2);
+          d = (point2_t*) ((nint) d + 2);
           ++index;
         }
         while (index < elem);
@@ -225,34 +225,41 @@ internal class fuinneog_class_view2v_t : IDisposable
         switch ((int) kind)
         {
           case 1:
-            this.draw_pic_image(*(a.an**) ((nint) item + 12));
+            this.draw_pic_image(*(plane_rgb_t**) ((nint) item + 12));
             break;
           case 2:
-            this.draw_pic_image_val(*(a.aq**) ((nint) item + 12));
+            this.draw_pic_image_val(*(plane_rgb_t**) ((nint) item + 12));
             break;
           case 3:
-            this.draw_pic_alldata_1(*(a.ar**) ((nint) item + 12), (uint) *(int*) item);
+            this.draw_pic_alldata_1(*(plane_dat_t**) ((nint) item + 12), (uint) *(int*) item);
             break;
           case 4:
-            this.draw_pic_alldata_2(*(a.ar**) ((nint) item + 12), (uint) *(int*) item);
+            this.draw_pic_alldata_2(*(plane_dat_t**) ((nint) item + 12), (uint) *(int*) item);
             break;
           case 5:
-            this.draw_pic_scatter(*(a.at**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            this.draw_pic_scatter(*(point3_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
             break;
           case 6:
           case 7:
           case 9:
-            this.draw_pic_line(*(a.ap**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item, kind);
+            this.draw_pic_line(*(point2_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item, kind);
             break;
         }
-        item = (fuinneog_view2s_t*) ((nint) item + 16);
+        ++item;
         ++index;
       }
       while (index < this.elem);
     }
 
     
-    private unsafe void draw_pic_image(a.an* c)
+    public void copy_pic()
+    {
+      DataObject data = new DataObject(DataFormats.Bitmap, (object) this.bmp_2d);
+      Clipboard.SetDataObject((object) data, true);
+    }
+
+    
+    private unsafe void draw_pic_image(plane_rgb_t* c)
     {
       Rectangle rect = new Rectangle(0, 0, 256, 256);
       BitmapData bitmapdata = this.bmp_2d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
@@ -261,7 +268,7 @@ internal class fuinneog_class_view2v_t : IDisposable
       if (viewDim != 0)
       {
         if (viewDim == 1)
-          Module1.bua(ptr, c);
+          Module1.draw_pic_image_3(ptr, c);
       }
       else
       {
@@ -269,16 +276,16 @@ internal class fuinneog_class_view2v_t : IDisposable
         if (viewXy != 0)
         {
           if (viewXy == 1)
-            Module1.btz(ptr, c, (uint) this.ofs);
+            Module1.draw_pic_image_2(ptr, c, (uint) this.ofs);
         }
         else
-          Module1.bty(ptr, (a.ce*) ((nint) checked (this.ofs * 768) + (nint) c));
+          Module1.draw_pic_image_1(ptr, (line_rgb_t*) ((nint) checked (this.ofs * 768) + (nint) c));
       }
       this.bmp_2d.UnlockBits(bitmapdata);
     }
 
     
-    private unsafe void draw_pic_image_val(a.aq* c)
+    private unsafe void draw_pic_image_val(plane_rgb_t* c)
     {
       if (this.view_dim != 0)
         return;
@@ -297,26 +304,26 @@ internal class fuinneog_class_view2v_t : IDisposable
     }
 
     
-    private unsafe void draw_pic_alldata_1(a.ar* s, uint col)
+    private unsafe void draw_pic_alldata_1(plane_dat_t* s, uint col)
     {
       if (this.view_dim != 0)
         return;
       Rectangle rect = new Rectangle(0, 0, 256, 256);
       BitmapData bitmapdata = this.bmp_2d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
-      a.cf* scan0 = (a.cf*) bitmapdata.Scan0.ToPointer();
+      pixel_rgb_t* scan0 = (pixel_rgb_t*) bitmapdata.Scan0.ToPointer();
       int viewXy = this.view_xy;
       if (viewXy != 0)
       {
         if (viewXy == 1)
-          Module1.bue(scan0, s, (uint) this.ofs, col);
+          Module1.draw_pic_alldata_1_2(scan0, s, (uint) this.ofs, col);
       }
       else
-        Module1.bud(scan0, (a.ao*) ((nint) checked (this.ofs * 256) + (nint) s), col);
+        Module1.draw_pic_alldata_1_1(scan0, (line_dat_t*) ((nint) checked (this.ofs * 256) + (nint) s), col);
       this.bmp_2d.UnlockBits(bitmapdata);
     }
 
     
-    private unsafe void draw_pic_alldata_2(a.ar* s, uint col)
+    private unsafe void draw_pic_alldata_2(plane_dat_t* s, uint col)
     {
       if (this.view_dim != 1)
         return;
@@ -329,11 +336,11 @@ internal class fuinneog_class_view2v_t : IDisposable
       int firstDelta = (int) first - (int) byte.MaxValue;
       int secondDelta = (int) second - (int) byte.MaxValue;
       int thirdDelta = (int) third - (int) byte.MaxValue;
-      a.ar* row = (a.ar*) ((nint) s + 65280);
+      plane_dat_t* row = (plane_dat_t*) ((nint) s + 65280);
       uint rows = 256U;
       do
       {
-        a.ar* cell = row;
+        plane_dat_t* cell = row;
         uint columns = 256U;
         do
         {
@@ -345,11 +352,11 @@ internal class fuinneog_class_view2v_t : IDisposable
           *((sbyte*) ptr + 1) = (sbyte) secondOut;
           *((sbyte*) ptr + 2) = (sbyte) thirdOut;
           ptr += 3;
-          cell = (a.ar*) ((nint) cell + 1);
+          cell = (plane_dat_t*) ((nint) cell + 1);
           --columns;
         }
         while (columns > 0U);
-        row = (a.ar*) ((nint) row - 256);
+        row = (plane_dat_t*) ((nint) row - 256);
         --rows;
       }
       while (rows > 0U);
@@ -357,7 +364,7 @@ internal class fuinneog_class_view2v_t : IDisposable
     }
 
     
-    private unsafe void draw_pic_scatter(a.at* d, uint elem, uint col)
+    private unsafe void draw_pic_scatter(point3_t* d, uint elem, uint col)
     {
       int viewDim = this.view_dim;
       if (viewDim != 0)
@@ -371,7 +378,7 @@ internal class fuinneog_class_view2v_t : IDisposable
           do
           {
             this.bmp_2d.SetPixel((int) *((byte*) d), (int) (byte) checked (255 - (int) *((byte*) d + 1)), color);
-            d = (a.at*) ((nint) d + 3);
+            d = (point3_t*) ((nint) d + 3);
             --remaining;
           }
           while (remaining > 0U);
@@ -387,13 +394,13 @@ internal class fuinneog_class_view2v_t : IDisposable
             Color color = Color.FromArgb((int) col);
             if (0U >= elem)
               return;
-            a.at* point = (a.at*) ((nint) d + 1);
+            point3_t* point = (point3_t*) ((nint) d + 1);
             uint remaining = elem;
             do
             {
               if ((int) *((byte*) point - 1) == this.ofs)
                 this.bmp_2d.SetPixel((int) *((byte*) point), (int) (byte) checked (255 - (int) *((byte*) point + 1)), color);
-              point = (a.at*) ((nint) point + 3);
+              point = (point3_t*) ((nint) point + 3);
               --remaining;
             }
             while (remaining > 0U);
@@ -404,13 +411,13 @@ internal class fuinneog_class_view2v_t : IDisposable
           Color color = Color.FromArgb((int) col);
           if (0U >= elem)
             return;
-          a.at* point = (a.at*) ((nint) d + 2);
+          point3_t* point = (point3_t*) ((nint) d + 2);
           uint remaining = elem;
           do
           {
             if ((int) *((byte*) point - 1) == this.ofs)
               this.bmp_2d.SetPixel((int) *((byte*) point - 2), (int) (byte) checked (255 - (int) *((byte*) point)), color);
-            point = (a.at*) ((nint) point + 3);
+            point = (point3_t*) ((nint) point + 3);
             --remaining;
           }
           while (remaining > 0U);
@@ -419,7 +426,7 @@ internal class fuinneog_class_view2v_t : IDisposable
     }
 
     
-    private unsafe void draw_pic_line(a.ap* d, uint elem, uint col, byte opt)
+    private unsafe void draw_pic_line(point2_t* d, uint elem, uint col, byte opt)
     {
       Graphics graphics = Graphics.FromImage((Image) this.bmp_2d);
       Pen pen = new Pen(Color.FromArgb((int) col));
@@ -441,7 +448,7 @@ internal class fuinneog_class_view2v_t : IDisposable
                 graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
               prevX = x;
               prevY = y;
-              d = (a.ap*) ((nint) d + 2);
+              d = (point2_t*) ((nint) d + 2);
               ++index;
             }
             while (index < elem);
@@ -466,7 +473,7 @@ internal class fuinneog_class_view2v_t : IDisposable
                   graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
                 prevX = x;
                 prevY = y;
-                d = (a.ap*) ((nint) d + 2);
+                d = (point2_t*) ((nint) d + 2);
                 ++index;
               }
               while (index < elem);
@@ -486,7 +493,7 @@ internal class fuinneog_class_view2v_t : IDisposable
                 graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
               prevX = x;
               prevY = y;
-              d = (a.ap*) ((nint) d + 2);
+              d = (point2_t*) ((nint) d + 2);
               ++index;
             }
             while (index < elem);

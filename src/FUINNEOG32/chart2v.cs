@@ -337,6 +337,21 @@ partial class View_2C : Form {
 		scale_y = decimal.ToInt32(sc);
 		draw_scale();
  	}
+	private void Pic_2D_MouseMove(object sender, MouseEventArgs e) {
+		pic_x = e.X / scale_x;
+		pic_y = 255 - e.Y / scale_y;
+		pic_col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
+		draw_pos();
+	}
+	private void draw_pos() {
+		Txt_Mesg.Text = string.Format("X={0} Y={1}\r\nR={2} G={3} B={4}", pic_x, pic_y, pic_col.R, pic_col.G, pic_col.B);
+	}
+	private void Btn_Save_Click(object sender, System.EventArgs e) {
+		SaveFileDialog dlg = new SaveFileDialog();
+		dlg.Filter = "Bitmap (*.bmp)|*.bmp";
+		if (dlg.ShowDialog() == DialogResult.OK) view.bmp_2d.Save(dlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+		dlg.Dispose();
+	}
 	private void Btn_AllCopy_Click(object sender, System.EventArgs e) {
 		SendKeys.Send("%{PRTSC}");
 	}

@@ -97,7 +97,7 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				break;
 			}
-			obj = (fuinneog_view3s_t*)((byte*)obj + 16);
+			obj++;
 		}
 	}
 
