@@ -187,7 +187,7 @@ partial class View_3C : Form {
 		SEL_1D.Location			= new System.Drawing.Point(2, 2);
 		SEL_1D.Margin			= new System.Windows.Forms.Padding(2);
 		SEL_1D.Name				= "SEL_1D";
-		SEL_1D.Size				= new System.Drawing.Size(120,46);
+		SEL_1D.Size				= new System.Drawing.Size(120,50);
 		SEL_1D.TabIndex			= 0;
 		SEL_1D.SelectedIndexChanged += new System.EventHandler(this.SEL_PICT_SelectedIndexChanged);
 		// TAB_2D
@@ -204,7 +204,7 @@ partial class View_3C : Form {
 		tab_2d.UseVisualStyleBackColor = true;
 		// BAR_OFS3
 		BAR_OFS3.BackColor		= Color.White;
-		BAR_OFS3.Location		= new System.Drawing.Point(60,95);
+		BAR_OFS3.Location		= new System.Drawing.Point(60,98);
 		BAR_OFS3.Maximum		= 255;
 		BAR_OFS3.Name			= "BAR_OFS3";
 		BAR_OFS3.Size			= new System.Drawing.Size(250,45);
@@ -212,7 +212,7 @@ partial class View_3C : Form {
 		BAR_OFS3.TickFrequency	= 0;
 		BAR_OFS3.ValueChanged	+= new System.EventHandler(this.BAR_OFS_ValueChanged);
 		// NUM_OFS3
-		NUM_OFS3.Location		= new System.Drawing.Point(2,95);
+		NUM_OFS3.Location		= new System.Drawing.Point(2,98);
 		NUM_OFS3.Maximum		= new decimal(new int[] {255,0,0,0});
 		NUM_OFS3.Name			= "NUM_OFS3";
 		NUM_OFS3.Size			= new System.Drawing.Size(50,20);
@@ -228,7 +228,7 @@ partial class View_3C : Form {
 		SEL_2D.Location			= new System.Drawing.Point(2, 2);
 		SEL_2D.Margin			= new System.Windows.Forms.Padding(2);
 		SEL_2D.Name				= "SEL_2D";
-		SEL_2D.Size				= new System.Drawing.Size(120,88);
+		SEL_2D.Size				= new System.Drawing.Size(120,96);
 		SEL_2D.TabIndex			= 0;
 		SEL_2D.SelectedIndexChanged += new System.EventHandler(this.SEL_PICT_SelectedIndexChanged);
 		// Lbl_Mesg1
