@@ -41,8 +41,6 @@ partial class View_3C : Form {
 			scale_y = 1;
 			SEL_2D.SelectedIndex = 0;
 			SEL_1D.SelectedIndex = 0;
-
-			draw_scale();
 			done = true;
 		}
 		finally { if (!done) base.Dispose(true); }
