@@ -256,8 +256,8 @@ namespace FUINNEOG32
 
 		private void Pic_1D_MouseMove(object sender, MouseEventArgs e)
 		{
-			this.pic_x = e.X / this.scale_x;
-			int y = e.Y / this.scale_y;
+			this.pic_x = Math.Min(Math.Max(e.X / this.scale_x, 0), 255);
+			int y = Math.Min(Math.Max(e.Y / this.scale_y, 0), 255);
 			this.pic_col = this.view.bmp_1d.GetPixel(this.pic_x, y);
 			this.Txt_Mesg.Text = string.Format("X={0} Y={1}\r\nR={2} G={3} B={4}", this.pic_x, 255 - y, this.pic_col.R, this.pic_col.G, this.pic_col.B);
 		}

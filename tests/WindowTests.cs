@@ -89,6 +89,8 @@ public unsafe class WindowTests
 				foreach (Form f in Application.OpenForms) if (f.Text == "entry " + dim) form = f;
 			}
 			Assert.Equal(0, ((fuinneog_view3v_t*)p)->Flag_end_use);
+			form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control<PictureBox>(form, "Pic_" + dim + "D"), new object[] { new MouseEventArgs(MouseButtons.Left, 0, -40, 1000, 0) })));
+			Assert.StartsWith("X=0 Y=0\r\n", control<TextBox>(form, "Txt_Mesg").Text);
 			form.Invoke(new Action(() => control<Button>(form, "Btn_Close").PerformClick()));
 			Assert.Equal(1, ((fuinneog_view3v_t*)p)->Flag_end_use);
 		}

@@ -338,8 +338,8 @@ partial class View_2C : Form {
 		draw_scale();
  	}
 	private void Pic_2D_MouseMove(object sender, MouseEventArgs e) {
-		pic_x = e.X / scale_x;
-		pic_y = 255 - e.Y / scale_y;
+		pic_x = Math.Min(Math.Max(e.X / scale_x, 0), 255);
+		pic_y = 255 - Math.Min(Math.Max(e.Y / scale_y, 0), 255);
 		pic_col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
 		draw_pos();
 	}

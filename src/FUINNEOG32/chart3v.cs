@@ -374,8 +374,8 @@ partial class View_3C : Form {
 		draw_scale();
 	}
 	private void Pic_3D_MouseMove(object sender, MouseEventArgs e) {
-		pic_x = e.X / scale_x;
-		pic_y = 255 - e.Y / scale_y;
+		pic_x = Math.Min(Math.Max(e.X / scale_x, 0), 255);
+		pic_y = 255 - Math.Min(Math.Max(e.Y / scale_y, 0), 255);
 		pic_col = view.bmp_3d.GetPixel(pic_x, 255 - pic_y);
 		draw_pos();
 	}
