@@ -16,6 +16,12 @@ public unsafe class WindowTests
 		return (T)form.Controls.Find(name, true)[0];
 	}
 
+	// the mouse moving over a picture, as Windows Forms reports it
+	static void move(PictureBox pic, MouseButtons button, int x, int y)
+	{
+		typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pic, new object[] { new MouseEventArgs(button, 0, x, y, 0) });
+	}
+
 	// a window record over one image item whose pixel at index i is C1
 	static byte* record(Native n, long size, int i, string title)
 	{
@@ -36,7 +42,7 @@ public unsafe class WindowTests
 			control<NumericUpDown>(form, "Num_X").Value = 2;
 			control<NumericUpDown>(form, "Num_Y").Value = 2;
 			PictureBox pic = control<PictureBox>(form, "Pic_2D");
-			typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pic, new object[] { new MouseEventArgs(MouseButtons.None, 0, 41, 491, 0) });
+			move(pic, MouseButtons.None, 41, 491);
 			Assert.Equal("X=20 Y=10\r\nR=1 G=2 B=3", control<TextBox>(form, "Txt_Mesg").Text);
 
 			control<TabControl>(form, "TAB_3D").SelectedIndex = 0;
@@ -89,7 +95,7 @@ public unsafe class WindowTests
 				foreach (Form f in Application.OpenForms) if (f.Text == "entry " + dim) form = f;
 			}
 			Assert.Equal(0, ((fuinneog_view3v_t*)p)->Flag_end_use);
-			form.Invoke(new Action(() => typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control<PictureBox>(form, "Pic_" + dim + "D"), new object[] { new MouseEventArgs(MouseButtons.Left, 0, -40, 1000, 0) })));
+			form.Invoke(new Action(() => move(control<PictureBox>(form, "Pic_" + dim + "D"), MouseButtons.Left, -40, 1000)));
 			Assert.StartsWith("X=0 Y=0\r\n", control<TextBox>(form, "Txt_Mesg").Text);
 			form.Invoke(new Action(() => control<Button>(form, "Btn_Close").PerformClick()));
 			Assert.Equal(1, ((fuinneog_view3v_t*)p)->Flag_end_use);
