@@ -11,7 +11,7 @@ namespace FUINNEOG32
 			font_io_list_t* ptr = this.list;
 			if (ptr != null)
 			{
-				Module1.bny(ptr);
+				Module1.free_font_names(ptr);
 				Module1.delete((void*)ptr, 48u);
 			}
 		}

@@ -296,10 +296,10 @@ internal class fuinneog_class_view2v_t : IDisposable
       if (viewXy != 0)
       {
         if (viewXy == 1)
-          Module1.buc(ptr, c, (uint) this.ofs);
+          Module1.draw_pic_image_val_2(ptr, c, (uint) this.ofs);
       }
       else
-        Module1.bub(ptr, c, (uint) this.ofs);
+        Module1.draw_pic_image_val_1(ptr, c, (uint) this.ofs);
       this.bmp_2d.UnlockBits(bitmapdata);
     }
 

@@ -106,17 +106,17 @@ public static unsafe class Module1
 		draw_data((pixel_rgb_t*)ptr, c + 2, step, 0xFF0000);
 	}
 
-	public static void bub(byte* ptr, plane_rgb_t* c, uint y)
+	public static void draw_pic_image_val_1(byte* ptr, plane_rgb_t* c, uint y)
 	{
 		draw_values(ptr, (byte*)c + y * 768, 3);
 	}
 
-	public static void buc(byte* ptr, plane_rgb_t* c, uint x)
+	public static void draw_pic_image_val_2(byte* ptr, plane_rgb_t* c, uint x)
 	{
 		draw_values(ptr, (byte*)c + x * 3, 768);
 	}
 
-	public static void bny(font_io_list_t* list)
+	public static void free_font_names(font_io_list_t* list)
 	{
 		for (int i = 0; i < list->count; i++)
 		{

@@ -36,7 +36,7 @@ internal class fuinneog_class_view3v_t : IDisposable
 		bmp_3d = new Bitmap(256, 256);
 	}
 
-	private void _view3v_delete()
+	private void release_bitmap()
 	{
 		System.Drawing.Bitmap obj = bmp_3d;
 		if (obj != null)
@@ -852,7 +852,7 @@ internal class fuinneog_class_view3v_t : IDisposable
 	{
 		if (disposing)
 		{
-			_view3v_delete();
+			release_bitmap();
 		}
 	}
 

@@ -50,7 +50,7 @@ public unsafe class HelperTests
 		list->name = (sbyte**)Marshal.AllocHGlobal(2 * sizeof(sbyte*));
 		list->name[0] = (sbyte*)Marshal.StringToHGlobalAnsi("Arial");
 		list->name[1] = (sbyte*)Marshal.StringToHGlobalAnsi("Courier");
-		Module1.bny(list);
+		Module1.free_font_names(list);
 		Assert.True(list->name == null && list->count == 0);
 		new fuinneog_class_font_t { list = list }.Dispose();
 	}

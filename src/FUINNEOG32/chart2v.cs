@@ -50,7 +50,7 @@ partial class View_2C : Form {
 		}
 		finally { if (!done) base.Dispose(true); }
 	}
-	private void buo() {	//Free object
+	private void free_objects() {
 		if (view != null) view.Dispose();
 		if (components != null) components.Dispose();
 	}
@@ -373,9 +373,9 @@ partial class View_2C : Form {
 		Close();
  	}
    	[HandleProcessCorruptedStateExceptions] // trap Access violation
-   	protected override unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
-		if (A_0) {
-			try {	buo();
+   	protected override unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+		if (disposing) {
+			try {	free_objects();
 			} finally {	base.Dispose(true);	}
 		}
 		else

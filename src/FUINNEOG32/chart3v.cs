@@ -405,8 +405,8 @@ partial class View_3C : Form {
 		v->Flag_end_use = 1;
 		Close();
 	}
-	protected override void Dispose(bool A_0) {
-		if (A_0 && view != null) view.Dispose();
-		base.Dispose(A_0);
+	protected override void Dispose(bool disposing) {
+		if (disposing && view != null) view.Dispose();
+		base.Dispose(disposing);
 	}
 }
