@@ -56,19 +56,19 @@ internal class fuinneog_class_view1v_t : IDisposable
         return;
       do
       {
-        switch (*((byte*) item + 8))
+        switch (item->type)
         {
           case (byte) 2:
-            this.draw_pic_image_val(*(plane_rgb_t**) ((nint) item + 12));
+            this.draw_pic_image_val((plane_rgb_t*) item->data);
             break;
           case (byte) 3:
-            this.draw_pic_alldata(*(line_dat_t**) ((nint) item + 12), (uint) *(int*) item);
+            this.draw_pic_alldata((line_dat_t*) item->data, (uint) item->col);
             break;
           case (byte) 5:
-            this.draw_pic_scatter(*(point2_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            this.draw_pic_scatter((point2_t*) item->data, (uint) item->elem, (uint) item->col);
             break;
           case (byte) 6:
-            this.draw_pic_line(*(point2_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            this.draw_pic_line((point2_t*) item->data, (uint) item->elem, (uint) item->col);
             break;
         }
         ++item;
@@ -221,28 +221,28 @@ internal class fuinneog_class_view2v_t : IDisposable
         return;
       do
       {
-        byte kind = *((byte*) item + 8);
-        switch ((int) kind)
+        byte kind = item->type;
+        switch (kind)
         {
           case 1:
-            this.draw_pic_image(*(plane_rgb_t**) ((nint) item + 12));
+            this.draw_pic_image((plane_rgb_t*) item->data);
             break;
           case 2:
-            this.draw_pic_image_val(*(plane_rgb_t**) ((nint) item + 12));
+            this.draw_pic_image_val((plane_rgb_t*) item->data);
             break;
           case 3:
-            this.draw_pic_alldata_1(*(plane_dat_t**) ((nint) item + 12), (uint) *(int*) item);
+            this.draw_pic_alldata_1((plane_dat_t*) item->data, (uint) item->col);
             break;
           case 4:
-            this.draw_pic_alldata_2(*(plane_dat_t**) ((nint) item + 12), (uint) *(int*) item);
+            this.draw_pic_alldata_2((plane_dat_t*) item->data, (uint) item->col);
             break;
           case 5:
-            this.draw_pic_scatter(*(point3_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item);
+            this.draw_pic_scatter((point3_t*) item->data, (uint) item->elem, (uint) item->col);
             break;
           case 6:
           case 7:
           case 9:
-            this.draw_pic_line(*(point2_t**) ((nint) item + 12), (uint) *(int*) ((nint) item + 4), (uint) *(int*) item, kind);
+            this.draw_pic_line((point2_t*) item->data, (uint) item->elem, (uint) item->col, kind);
             break;
         }
         ++item;

@@ -72,32 +72,32 @@ internal class fuinneog_class_view3v_t : IDisposable
 		{
 			graphics.Dispose();
 		}
-		fuinneog_view3s_t* obj = view;
+		fuinneog_view3s_t* item = view;
 		for (uint num = 0u; num < elem; num++)
 		{
-			int type = *((byte*)obj + 8);
+			int type = item->type;
 			switch (type)
 			{
 			case 1:
-				draw_pic_image(*(vol_rgb_t**)((byte*)obj + 12));
+				draw_pic_image((vol_rgb_t*)item->data);
 				break;
 			case 3:
-				draw_pic_alldata_1(*(vol_dat_t**)((byte*)obj + 12), (uint)(*(int*)obj));
+				draw_pic_alldata_1((vol_dat_t*)item->data, (uint)item->col);
 				break;
 			case 4:
-				draw_pic_alldata_2(*(vol_dat_t**)((byte*)obj + 12), (uint)(*(int*)obj));
+				draw_pic_alldata_2((vol_dat_t*)item->data, (uint)item->col);
 				break;
 			case 5:
-				draw_pic_scatter(*(point4_t**)((byte*)obj + 12), (uint)(*(int*)((byte*)obj + 4)), (uint)(*(int*)obj));
+				draw_pic_scatter((point4_t*)item->data, (uint)item->elem, (uint)item->col);
 				break;
 			default:
 				if ((uint)(type - 6) <= 5u)
 				{
-					draw_pic_line(*(point2_t**)((byte*)obj + 12), (uint)(*(int*)((byte*)obj + 4)), (uint)(*(int*)obj), (byte)type);
+					draw_pic_line((point2_t*)item->data, (uint)item->elem, (uint)item->col, (byte)type);
 				}
 				break;
 			}
-			obj++;
+			item++;
 		}
 	}
 
