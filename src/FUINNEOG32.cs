@@ -31,7 +31,7 @@ internal class fuinneog_class_view1v_t : IDisposable
     
     public unsafe void chg_view(fuinneog_view1s_t* p, uint elem)
     {
-      if ((int) elem == 0)
+      if (elem == 0)
         return;
       this.view = p;
       this.elem = elem;
@@ -41,11 +41,11 @@ internal class fuinneog_class_view1v_t : IDisposable
     
     public unsafe void draw_pic()
     {
-      if ((int) this.elem == 0)
+      if (this.elem == 0)
         return;
-      Graphics graphics = Graphics.FromImage((Image) this.bmp_1d);
+      Graphics graphics = Graphics.FromImage(this.bmp_1d);
       SolidBrush solidBrush = new SolidBrush(Color.White);
-      graphics.FillRectangle((Brush) solidBrush, 0, 0, 256, 256);
+      graphics.FillRectangle(solidBrush, 0, 0, 256, 256);
       if (solidBrush != null)
         solidBrush.Dispose();
       if (graphics != null)
@@ -80,8 +80,8 @@ internal class fuinneog_class_view1v_t : IDisposable
     
     public void copy_pic()
     {
-      DataObject data = new DataObject(DataFormats.Bitmap, (object) this.bmp_1d);
-      Clipboard.SetDataObject((object) data, true);
+      DataObject data = new DataObject(DataFormats.Bitmap, this.bmp_1d);
+      Clipboard.SetDataObject(data, true);
     }
 
     
@@ -111,8 +111,8 @@ internal class fuinneog_class_view1v_t : IDisposable
       uint remaining = elem;
       do
       {
-        this.bmp_1d.SetPixel((int) *((byte*) d), (int) (byte) checked (255 - (int) *((byte*) d + 1)), color);
-        d = (point2_t*) ((nint) d + 2);
+        this.bmp_1d.SetPixel(d->x, 255 - d->y, color);
+        ++d;
         --remaining;
       }
       while (remaining > 0U);
@@ -121,7 +121,7 @@ internal class fuinneog_class_view1v_t : IDisposable
     
     private unsafe void draw_pic_line(point2_t* d, uint elem, uint col)
     {
-      Graphics graphics = Graphics.FromImage((Image) this.bmp_1d);
+      Graphics graphics = Graphics.FromImage(this.bmp_1d);
       Pen pen = new Pen(Color.FromArgb((int) col));
       uint index = 0;
       short prevY = 0;
@@ -130,13 +130,13 @@ internal class fuinneog_class_view1v_t : IDisposable
       {
         do
         {
-          short x = (short) *((byte*) d);
-          short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+          short x = d->x;
+          short y = (short) (255 - d->y);
           if (index != 0U)
-            graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+            graphics.DrawLine(pen, prevX, prevY, x, y);
           prevX = x;
           prevY = y;
-          d = (point2_t*) ((nint) d + 2);
+          ++d;
           ++index;
         }
         while (index < elem);
@@ -159,7 +159,7 @@ internal class fuinneog_class_view1v_t : IDisposable
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 
@@ -196,7 +196,7 @@ internal class fuinneog_class_view2v_t : IDisposable
     
     public unsafe void chg_view(fuinneog_view2s_t* p, uint elem)
     {
-      if ((int) elem == 0)
+      if (elem == 0)
         return;
       this.view = p;
       this.elem = elem;
@@ -206,11 +206,11 @@ internal class fuinneog_class_view2v_t : IDisposable
     
     public unsafe void draw_pic()
     {
-      if ((int) this.elem == 0)
+      if (this.elem == 0)
         return;
-      Graphics graphics = Graphics.FromImage((Image) this.bmp_2d);
+      Graphics graphics = Graphics.FromImage(this.bmp_2d);
       SolidBrush solidBrush = new SolidBrush(Color.White);
-      graphics.FillRectangle((Brush) solidBrush, 0, 0, 256, 256);
+      graphics.FillRectangle(solidBrush, 0, 0, 256, 256);
       if (solidBrush != null)
         solidBrush.Dispose();
       if (graphics != null)
@@ -254,8 +254,8 @@ internal class fuinneog_class_view2v_t : IDisposable
     
     public void copy_pic()
     {
-      DataObject data = new DataObject(DataFormats.Bitmap, (object) this.bmp_2d);
-      Clipboard.SetDataObject((object) data, true);
+      DataObject data = new DataObject(DataFormats.Bitmap, this.bmp_2d);
+      Clipboard.SetDataObject(data, true);
     }
 
     
@@ -279,7 +279,7 @@ internal class fuinneog_class_view2v_t : IDisposable
             Module1.draw_pic_image_2(ptr, c, (uint) this.ofs);
         }
         else
-          Module1.draw_pic_image_1(ptr, (line_rgb_t*) ((nint) checked (this.ofs * 768) + (nint) c));
+          Module1.draw_pic_image_1(ptr, (line_rgb_t*) c + this.ofs);
       }
       this.bmp_2d.UnlockBits(bitmapdata);
     }
@@ -318,7 +318,7 @@ internal class fuinneog_class_view2v_t : IDisposable
           Module1.draw_pic_alldata_1_2(scan0, s, (uint) this.ofs, col);
       }
       else
-        Module1.draw_pic_alldata_1_1(scan0, (line_dat_t*) ((nint) checked (this.ofs * 256) + (nint) s), col);
+        Module1.draw_pic_alldata_1_1(scan0, (line_dat_t*) s + this.ofs, col);
       this.bmp_2d.UnlockBits(bitmapdata);
     }
 
@@ -336,27 +336,27 @@ internal class fuinneog_class_view2v_t : IDisposable
       int firstDelta = (int) first - (int) byte.MaxValue;
       int secondDelta = (int) second - (int) byte.MaxValue;
       int thirdDelta = (int) third - (int) byte.MaxValue;
-      plane_dat_t* row = (plane_dat_t*) ((nint) s + 65280);
+      byte* row = (byte*) s + 255 * 256;
       uint rows = 256U;
       do
       {
-        plane_dat_t* cell = row;
+        byte* cell = row;
         uint columns = 256U;
         do
         {
-          ushort value = (ushort) *((byte*) cell);
+          ushort value = *cell;
           ushort firstOut = checked ((ushort) (unchecked (checked ((int) value * firstDelta) + 65025) / (int) byte.MaxValue));
           ushort secondOut = checked ((ushort) (unchecked (checked ((int) value * secondDelta) + 65025) / (int) byte.MaxValue));
           ushort thirdOut = checked ((ushort) (unchecked (checked ((int) value * thirdDelta) + 65025) / (int) byte.MaxValue));
-          *(sbyte*) ptr = (sbyte) firstOut;
-          *((sbyte*) ptr + 1) = (sbyte) secondOut;
-          *((sbyte*) ptr + 2) = (sbyte) thirdOut;
+          ptr[0] = (byte) firstOut;
+          ptr[1] = (byte) secondOut;
+          ptr[2] = (byte) thirdOut;
           ptr += 3;
-          cell = (plane_dat_t*) ((nint) cell + 1);
+          ++cell;
           --columns;
         }
         while (columns > 0U);
-        row = (plane_dat_t*) ((nint) row - 256);
+        row -= 256;
         --rows;
       }
       while (rows > 0U);
@@ -377,8 +377,8 @@ internal class fuinneog_class_view2v_t : IDisposable
           uint remaining = elem;
           do
           {
-            this.bmp_2d.SetPixel((int) *((byte*) d), (int) (byte) checked (255 - (int) *((byte*) d + 1)), color);
-            d = (point3_t*) ((nint) d + 3);
+            this.bmp_2d.SetPixel(d->x, 255 - d->y, color);
+            ++d;
             --remaining;
           }
           while (remaining > 0U);
@@ -394,13 +394,12 @@ internal class fuinneog_class_view2v_t : IDisposable
             Color color = Color.FromArgb((int) col);
             if (0U >= elem)
               return;
-            point3_t* point = (point3_t*) ((nint) d + 1);
             uint remaining = elem;
             do
             {
-              if ((int) *((byte*) point - 1) == this.ofs)
-                this.bmp_2d.SetPixel((int) *((byte*) point), (int) (byte) checked (255 - (int) *((byte*) point + 1)), color);
-              point = (point3_t*) ((nint) point + 3);
+              if (d->x == this.ofs)
+                this.bmp_2d.SetPixel(d->y, 255 - d->value, color);
+              ++d;
               --remaining;
             }
             while (remaining > 0U);
@@ -411,13 +410,12 @@ internal class fuinneog_class_view2v_t : IDisposable
           Color color = Color.FromArgb((int) col);
           if (0U >= elem)
             return;
-          point3_t* point = (point3_t*) ((nint) d + 2);
           uint remaining = elem;
           do
           {
-            if ((int) *((byte*) point - 1) == this.ofs)
-              this.bmp_2d.SetPixel((int) *((byte*) point - 2), (int) (byte) checked (255 - (int) *((byte*) point)), color);
-            point = (point3_t*) ((nint) point + 3);
+            if (d->y == this.ofs)
+              this.bmp_2d.SetPixel(d->x, 255 - d->value, color);
+            ++d;
             --remaining;
           }
           while (remaining > 0U);
@@ -428,7 +426,7 @@ internal class fuinneog_class_view2v_t : IDisposable
     
     private unsafe void draw_pic_line(point2_t* d, uint elem, uint col, byte opt)
     {
-      Graphics graphics = Graphics.FromImage((Image) this.bmp_2d);
+      Graphics graphics = Graphics.FromImage(this.bmp_2d);
       Pen pen = new Pen(Color.FromArgb((int) col));
       int viewDim = this.view_dim;
       short prevY = 0;
@@ -442,13 +440,13 @@ internal class fuinneog_class_view2v_t : IDisposable
           {
             do
             {
-              short x = (short) *((byte*) d);
-              short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+              short x = d->x;
+              short y = (short) (255 - d->y);
               if (index != 0U)
-                graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+                graphics.DrawLine(pen, prevX, prevY, x, y);
               prevX = x;
               prevY = y;
-              d = (point2_t*) ((nint) d + 2);
+              ++d;
               ++index;
             }
             while (index < elem);
@@ -467,13 +465,13 @@ internal class fuinneog_class_view2v_t : IDisposable
             {
               do
               {
-                short x = (short) *((byte*) d);
-                short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+                short x = d->x;
+                short y = (short) (255 - d->y);
                 if (index != 0U)
-                  graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+                  graphics.DrawLine(pen, prevX, prevY, x, y);
                 prevX = x;
                 prevY = y;
-                d = (point2_t*) ((nint) d + 2);
+                ++d;
                 ++index;
               }
               while (index < elem);
@@ -487,13 +485,13 @@ internal class fuinneog_class_view2v_t : IDisposable
           {
             do
             {
-              short x = (short) *((byte*) d);
-              short y = checked ((short) (255 - (int) *((byte*) d + 1)));
+              short x = d->x;
+              short y = (short) (255 - d->y);
               if (index != 0U)
-                graphics.DrawLine(pen, (int) prevX, (int) prevY, (int) x, (int) y);
+                graphics.DrawLine(pen, prevX, prevY, x, y);
               prevX = x;
               prevY = y;
-              d = (point2_t*) ((nint) d + 2);
+              ++d;
               ++index;
             }
             while (index < elem);
@@ -518,6 +516,6 @@ internal class fuinneog_class_view2v_t : IDisposable
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
