@@ -97,20 +97,19 @@ namespace FUINNEOG32
 			uint num = 0;
 			if (num < size)
 			{
-				byte* ptr = (byte*)p_col + 2;
 				do
 				{
-					SolidBrush solidBrush2 = new SolidBrush(Color.FromArgb(((ptr[-2] | -256) << 8 | ptr[-1]) << 8 | ptr[0]));
+					SolidBrush solidBrush2 = new SolidBrush(Color.FromArgb(p_col->r, p_col->g, p_col->b));
 					graphics.FillRectangle(solidBrush2, 0, (int)num, 60, 20);
 					if (solidBrush2 != null)
 					{
 						solidBrush2.Dispose();
 					}
 					PointF point = new PointF(62f, num);
-					string text = new string(*(sbyte**)(ptr + 2));
+					string text = new string(p_col->name);
 					graphics.DrawString(text, font, solidBrush, point);
 					num += 20u;
-					ptr += sizeof(fuinneog_class_color_colorname_t);
+					p_col++;
 				}
 				while (num < size);
 			}
@@ -140,20 +139,19 @@ namespace FUINNEOG32
 			uint num = 0;
 			if (num < size)
 			{
-				byte* ptr = (byte*)p_col + 2;
 				do
 				{
-					SolidBrush solidBrush2 = new SolidBrush(Color.FromArgb(((ptr[-2] | -256) << 8 | ptr[-1]) << 8 | ptr[0]));
+					SolidBrush solidBrush2 = new SolidBrush(Color.FromArgb(p_col->r, p_col->g, p_col->b));
 					graphics.FillRectangle(solidBrush2, 0, (int)num, 60, 20);
 					if (solidBrush2 != null)
 					{
 						solidBrush2.Dispose();
 					}
 					PointF point = new PointF(62f, num);
-					string text = new string(*(sbyte**)(ptr + 2));
+					string text = new string(p_col->name);
 					graphics.DrawString(text, font, solidBrush, point);
 					num += 20u;
-					ptr += sizeof(fuinneog_class_color_colorname_t);
+					p_col++;
 				}
 				while (num < size);
 			}

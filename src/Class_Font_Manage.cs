@@ -12,7 +12,7 @@ namespace FUINNEOG32
 			if (ptr != null)
 			{
 				Module1.free_font_names(ptr);
-				Module1.delete((void*)ptr, 48u);
+				Module1.delete(ptr, (uint)sizeof(font_io_list_t));
 			}
 		}
 
