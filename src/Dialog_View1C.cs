@@ -37,10 +37,9 @@ namespace FUINNEOG32
 			{
 				if (disposing)
 				{
-					fuinneog_class_view1v_t fuinneog_class_view1v_t = this.view;
-					if (fuinneog_class_view1v_t != null)
+					if (this.view != null)
 					{
-						fuinneog_class_view1v_t.Dispose();
+						this.view.Dispose();
 					}
 					if (this.components != null)
 					{
@@ -56,25 +55,24 @@ namespace FUINNEOG32
 
 		public unsafe View_1C(fuinneog_view1v_t* p)
 		{
-			bool flag = false;
+			bool done = false;
 			try
 			{
 				this.InitializeComponent();
 				this.v = p;
-				fuinneog_class_view1v_t fuinneog_class_view1v_t = new fuinneog_class_view1v_t();
-				this.view = fuinneog_class_view1v_t;
-				fuinneog_class_view1v_t.chg_view(p->wh, (uint)p->count);
+				this.view = new fuinneog_class_view1v_t();
+				this.view.chg_view(p->wh, (uint)p->count);
 				base.Text = new string(this.v->var);
 				this.pic_x = 0;
 				this.scale_x = 1;
 				this.scale_y = 1;
 				this.view.draw_pic();
 				this.draw_scale();
-				flag = true;
+				done = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!done)
 				{
 					base.Dispose(true);
 				}
@@ -240,12 +238,11 @@ namespace FUINNEOG32
 		private void draw_scale()
 		{
 			Size size = new Size(this.scale_x * 256, this.scale_y * 256);
-			Size clientSize = new Size(size.Width, size.Height);
 			this.Pic_1D.Size = size;
-			this.Pic_1D.Image = new Bitmap(clientSize.Width, clientSize.Height);
+			this.Pic_1D.Image = new Bitmap(size.Width, size.Height);
 			Graphics graphics = Graphics.FromImage(this.Pic_1D.Image);
 			graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-			graphics.ScaleTransform((float)this.scale_x, (float)this.scale_y, MatrixOrder.Prepend);
+			graphics.ScaleTransform(this.scale_x, this.scale_y, MatrixOrder.Prepend);
 			graphics.DrawImage(this.view.bmp_1d, 0, 0);
 			if (graphics != null)
 			{

@@ -31,8 +31,7 @@ partial class View_2C : Form {
 
 			v = p;
 
-			fuinneog_class_view2v_t pm = new fuinneog_class_view2v_t();
-			view = pm;
+			view = new fuinneog_class_view2v_t();
 
 			view.chg_view(v->wh, (uint)v->count);
 
@@ -273,9 +272,8 @@ partial class View_2C : Form {
 	}
 	private void draw_scale() {
 		Size pic_scale = new Size(scale_x * 256, scale_y * 256);
-		Size a = pic_scale;
 		Pic_2D.Size = pic_scale;
-		Pic_2D.Image = new Bitmap(a.Width, a.Height);
+		Pic_2D.Image = new Bitmap(pic_scale.Width, pic_scale.Height);
 		Graphics g = Graphics.FromImage(Pic_2D.Image);
 		g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
 		g.ScaleTransform(scale_x, scale_y);
@@ -293,14 +291,12 @@ partial class View_2C : Form {
 		view.draw_pic();
 		draw_scale();
 
-		Color col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
-		pic_col = col;
+		pic_col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
 
 		draw_pos();
    	}
 	private void NUM_OFS_ValueChanged(object sender, System.EventArgs e) {
-		decimal b = NUM_OFS1.Value;
-		BAR_OFS1.Value = decimal.ToInt32(b);
+		BAR_OFS1.Value = decimal.ToInt32(NUM_OFS1.Value);
 
 		view.view_dim = TAB_3D.SelectedIndex;
 		view.view_xy = SEL_1D.SelectedIndex;
@@ -309,14 +305,12 @@ partial class View_2C : Form {
 		view.draw_pic();
 		draw_scale();
 
-		Color col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
-		pic_col = col;
+		pic_col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
 
 		draw_pos();
 	}
 	private void BAR_OFS_ValueChanged(object sender, System.EventArgs e) {
-		decimal a = (decimal)BAR_OFS1.Value;
-		NUM_OFS1.Value = a;
+		NUM_OFS1.Value = BAR_OFS1.Value;
 
 		view.view_dim = TAB_3D.SelectedIndex;
 		view.view_xy = SEL_1D.SelectedIndex;
@@ -325,16 +319,13 @@ partial class View_2C : Form {
 		view.draw_pic();
 		draw_scale();
 
-		Color col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
-		pic_col = col;
+		pic_col = view.bmp_2d.GetPixel(pic_x, 255 - pic_y);
 
 		draw_pos();
 	}
    	private void Num_Scale_ValueChanged(object sender, System.EventArgs e) {
-		decimal sc = Num_X.Value;
-		scale_x = decimal.ToInt32(sc);
-		sc = Num_Y.Value;
-		scale_y = decimal.ToInt32(sc);
+		scale_x = decimal.ToInt32(Num_X.Value);
+		scale_y = decimal.ToInt32(Num_Y.Value);
 		draw_scale();
  	}
 	private void Pic_2D_MouseMove(object sender, MouseEventArgs e) {
@@ -360,8 +351,7 @@ partial class View_2C : Form {
 	}
 	private void Btn_Clear_Click(object sender, System.EventArgs e) {
 			Graphics g = Graphics.FromImage(Pic_2D.Image);
-			Color colorBack = Color.White;
-			g.FillRectangle(new SolidBrush(colorBack), 0, 0, scale_x * 256, scale_y * 256);
+			g.FillRectangle(new SolidBrush(Color.White), 0, 0, scale_x * 256, scale_y * 256);
 			Pic_2D.Refresh();
 			g.Dispose();
 
