@@ -575,13 +575,11 @@ internal class fuinneog_class_view3v_t : IDisposable
 	private unsafe void draw_pic_line(point2_t* d, uint elem, uint col, byte opt)
 	{
 		System.Drawing.Color color = System.Drawing.Color.FromArgb((int)col);
-		short num9 = 0;
-		short num10 = 0;
+		short prevY = 0;
+		short prevX = 0;
 		Pen pen = new Pen(color);
 		Graphics graphics = Graphics.FromImage(bmp_3d);
 		uint num;
-		uint num7;
-		uint num8;
 		switch (view_dim)
 		{
 		case 0:
@@ -600,15 +598,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num7 = (uint)(*((byte*)d + 0));
-					int num28 = 255 - *((byte*)d + 1);
+					int x = d->x;
+					int y = 255 - d->y;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num7, (short)num28);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num7;
-					num9 = (short)num28;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -627,15 +625,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num7 = (uint)(*((byte*)d + 0));
-					int num27 = 255 - *((byte*)d + 1);
+					int x = d->x;
+					int y = 255 - d->y;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num7, (short)num27);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num7;
-					num9 = (short)num27;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -654,15 +652,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num7 = (uint)(*((byte*)d + 0));
-					int num26 = 255 - *((byte*)d + 1);
+					int x = d->x;
+					int y = 255 - d->y;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num7, (short)num26);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num7;
-					num9 = (short)num26;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -686,15 +684,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num7 = (uint)(*((byte*)d + 0));
-					int num25 = 255 - *((byte*)d + 1);
+					int x = d->x;
+					int y = 255 - d->y;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num7, (short)num25);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num7;
-					num9 = (short)num25;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -713,15 +711,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num8 = (uint)(*((byte*)d + 1));
-					int num24 = 255 - *((byte*)d + 0);
+					int x = d->y;
+					int y = 255 - d->x;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num8, (short)num24);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num8;
-					num9 = (short)num24;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -740,15 +738,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num7 = (uint)(*((byte*)d + 0));
-					int num23 = 255 - *((byte*)d + 1);
+					int x = d->x;
+					int y = 255 - d->y;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num7, (short)num23);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num7;
-					num9 = (short)num23;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -767,15 +765,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num8 = (uint)(*((byte*)d + 1));
-					int num22 = 255 - *((byte*)d + 0);
+					int x = d->y;
+					int y = 255 - d->x;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num8, (short)num22);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num8;
-					num9 = (short)num22;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -794,15 +792,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num7 = (uint)(*((byte*)d + 0));
-					int num21 = 255 - *((byte*)d + 1);
+					int x = d->x;
+					int y = 255 - d->y;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num7, (short)num21);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num7;
-					num9 = (short)num21;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
@@ -821,15 +819,15 @@ internal class fuinneog_class_view3v_t : IDisposable
 				}
 				do
 				{
-					num8 = (uint)(*((byte*)d + 1));
-					int num20 = 255 - *((byte*)d + 0);
+					int x = d->y;
+					int y = 255 - d->x;
 					if (num != 0)
 					{
-						graphics.DrawLine(pen, num10, num9, (short)num8, (short)num20);
+						graphics.DrawLine(pen, prevX, prevY, x, y);
 					}
-					num10 = (short)num8;
-					num9 = (short)num20;
-					d = (point2_t*)((byte*)d + 2);
+					prevX = (short)x;
+					prevY = (short)y;
+					d++;
 					num++;
 				}
 				while (num < elem);
