@@ -229,13 +229,13 @@ internal class fuinneog_class_view3v_t : IDisposable
 		{
 			return;
 		}
-		byte* ptr_00 = null;
+		byte* p = null;
 		byte* ptr;
-		int num3 = 0;
-		byte b3;
-		byte b2;
-		byte b;
-		int num;
+		int plane = 0;
+		byte blue;
+		byte green;
+		byte red;
+		int x;
 		Rectangle rect = new Rectangle(0, 0, 256, 256);
 		BitmapData bitmapData = bmp_3d.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
 		System.IntPtr scan = bitmapData.Scan0;
@@ -250,23 +250,23 @@ internal class fuinneog_class_view3v_t : IDisposable
 			break;
 		case 2:
 		{
-			num3 = 0;
-			b3 = (byte)col;
-			b2 = (byte)(col >> 8);
-			b = (byte)(col >> 16);
-			num = 0;
+			plane = 0;
+			blue = (byte)col;
+			green = (byte)(col >> 8);
+			red = (byte)(col >> 16);
+			x = 0;
 			do
 			{
-				int ofs = ofs2 + num3;
-				byte col3 = *((byte*)s + ofs * 256 + ofs1);
-				ptr_00 = ptr + ((255 - col3) * 256 + num) * 3;
-				*ptr_00 = b3;
-				ptr_00[1] = b2;
-				ptr_00[2] = b;
-				num++;
-				num3 += 256;
+				int ofs = ofs2 + plane;
+				byte v = *((byte*)s + ofs * 256 + ofs1);
+				p = ptr + ((255 - v) * 256 + x) * 3;
+				*p = blue;
+				p[1] = green;
+				p[2] = red;
+				x++;
+				plane += 256;
 			}
-			while ((uint)num3 < 65536u);
+			while ((uint)plane < 65536u);
 			break;
 		}
 		}
